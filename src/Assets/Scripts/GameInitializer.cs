@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameInitializer : MonoBehaviour
+{
+    void Start()
+    {
+        // Set target frame rate
+        Application.targetFrameRate = 1000;
+    }
+}
