@@ -15,7 +15,7 @@ public static class Scene
         ground.AddComponent<Collider2D>().size = new Vector2(40, 1);
 
         GameObject wall = new GameObject("Wall") { tag = "Wall" };
-        wall.transform.position = new Vector3(-5, 4, 0);
+        wall.transform.position = new Vector3(-6, 4, 0);
         wall.AddComponent<Collider2D>().size = new Vector2(1, 10);
 
         Slider slider = new GameObject("Dash Cooldown").AddComponent<Slider>();
@@ -51,8 +51,8 @@ public static class Scene
         CameraMovement follow = camera.AddComponent<CameraMovement>();
         follow.player = player.transform;
         follow.offset = new Vector2(0, 1);
-        follow.minBounds = new Vector2(-10, -2);
-        follow.maxBounds = new Vector2(10, 8);
+        follow.minBounds = new Vector2(-4, 0);
+        follow.maxBounds = new Vector2(2, 6);
         camera.AddComponent<GrayscaleEffect>().grayscaleMaterial = new Material { name = "Grayscale (placeholder)" };
         camera.AddComponent<PostProcessLayer>();
         camera.AddComponent<PostProcessingDebugger>().postProcessVolume = volume.GetComponent<PostProcessVolume>();

@@ -10,14 +10,58 @@ public class PlayerTests
     public void RunTurnsThePlayerAndItsKatanaThenSlowsToAStop()
     {
         Play.Load();
-        Engine.Run(0.3f, KeyCode.A);
+        Engine.Run(0.2f, KeyCode.A);
         Assert.Equal(-10, Body.linearVelocity.x);
         Assert.Equal(-1, Body.transform.localScale.x);
         Assert.Equal(-1, GameObject.Find("Katana").transform.localScale.x);
         Assert.Equal(Body.transform.position.x - 0.8f, GameObject.Find("Katana").transform.position.x, 3);
 
-        Engine.Run(0.5f);
-        Assert.Equal(-7.5f, Body.linearVelocity.x, 2);
+        Engine.Run(0.2f);
+        Assert.Equal(-9, Body.linearVelocity.x, 2);  // on the ground
+        Engine.Frame(KeyCode.Space);
+        Engine.Run(0.1f);
+        Assert.Equal(-8.8f, Body.linearVelocity.x, 1);  // in the air
+    }
+
+    [Fact]
+    public void JumpThenOneDoubleJumpUntilThePlayerLands()
+    {
+        Play.Load();
+        Engine.Frame(KeyCode.Space);
+        Assert.Equal(5, Body.linearVelocity.y);
+        Engine.Run(0.3f);
+        Engine.Frame(KeyCode.Space);
+        Assert.Equal(5, Body.linearVelocity.y);
+        Engine.Run(0.3f);
+        Engine.Frame(KeyCode.Space);
+        Assert.True(Body.linearVelocity.y < 4);  // no third jump
+        Engine.Run(2);
+        Assert.Equal(0, Body.transform.position.y, 2);
+        Assert.Equal(0, Body.linearVelocity.y);
+
+        Engine.Frame(KeyCode.Space);
+        Engine.Run(0.3f);
+        Play.Get<PlayerMovement>("Player").enableDoubleJump = false;
+        Engine.Frame(KeyCode.Space);
+        Assert.True(Body.linearVelocity.y < 4);
+        Play.Get<PlayerMovement>("Player").enableDoubleJump = true;  // landing gave the double jump back
+        Engine.Frame();
+        Engine.Frame(KeyCode.Space);
+        Assert.Equal(5, Body.linearVelocity.y, 1);
+    }
+
+    [Fact]
+    public void WallSlideAndWallJump()
+    {
+        Play.Load();
+        Engine.Frame(KeyCode.Space);
+        Engine.Run(0.6f, KeyCode.A);
+        Assert.Equal(-5, Body.transform.position.x, 2);
+        Assert.Equal(-2, Body.linearVelocity.y);
+        Engine.Frame(KeyCode.A, KeyCode.Space);
+        Assert.Equal(5, Body.linearVelocity.y);
+        Engine.Run(0.1f, KeyCode.A);
+        Assert.Equal(-9.8f, Body.linearVelocity.x, 1);  // holding toward the wall is paused: momentum slows at the air rate
     }
 
     [Fact]

@@ -27,20 +27,54 @@ public class SceneTests
     }
 
     [Fact]
+    public void KatanaSwungIntoTheEnemyHurtsItFlashesItAndKillsIt()
+    {
+        Play.Load();
+        EnemyHealth enemy = Play.Get<EnemyHealth>("Enemy");
+        SpriteRenderer sprite = enemy.GetComponent<SpriteRenderer>();
+        Engine.Run(0.1f, KeyCode.Mouse1);  // the dash swings the katana into the enemy
+        Assert.Equal(40, enemy.health);
+        Assert.Equal(Color.red, sprite.color);
+        Engine.Run(0.2f);
+        Assert.Equal(new Color(1, 1, 1, 1), sprite.color);
+        for (int hit = 0; hit < 4; hit++)
+        {
+            Engine.Run(0.01f, KeyCode.A);  // turns: the katana leaves the enemy, to swing back into it
+            Engine.Run(0.01f, KeyCode.D, KeyCode.Mouse0);
+            Engine.Run(0.3f);
+        }
+        Assert.Null(GameObject.Find("Enemy"));
+    }
+
+    [Fact]
+    public void KatanaHurtsNothingWhenNotSwingingOrNotAnEnemy()
+    {
+        Play.Load();
+        EnemyHealth enemy = Play.Get<EnemyHealth>("Enemy");
+        Engine.Run(0.5f, KeyCode.D);
+        Assert.Equal(50, enemy.health);
+        enemy.gameObject.tag = "Untagged";
+        Engine.Run(0.01f, KeyCode.A);
+        Engine.Run(0.01f, KeyCode.D, KeyCode.Mouse0);
+        Engine.Run(0.3f);
+        Assert.Equal(50, enemy.health);
+    }
+
+    [Fact]
     public void CameraFollowsThePlayerWithinItsBounds()
     {
         Play.Load();
         Transform camera = GameObject.Find("Main Camera").transform;
-        Engine.Run(0.5f, KeyCode.D);
+        Engine.Run(0.1f, KeyCode.D);
         Assert.Equal(Play.Get<Transform>("Player").position.x, camera.position.x, 0.1);  // smoothed: a little behind
         Assert.Equal(1, camera.position.y, 2);
         Assert.Equal(-10, camera.position.z);
-        Engine.Run(1, KeyCode.D);
-        Assert.Equal(10, camera.position.x, 2);
+        Engine.Run(0.5f, KeyCode.D);
+        Assert.Equal(2, camera.position.x, 2);
 
         camera.GetComponent<CameraMovement>().player = null;
         Engine.Run(0.5f, KeyCode.A);
-        Assert.Equal(10, camera.position.x, 2);
+        Assert.Equal(2, camera.position.x, 2);
     }
 
     [Fact]
