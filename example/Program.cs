@@ -5,6 +5,10 @@ using System.Linq;
 using UnityEngine;
 
 Scene.Load();
+foreach (var (from, to, color) in Engine.DrawGizmos())
+{
+    Console.WriteLine($"Gizmo line {from} to {to} {color}");
+}
 string line;
 while ((line = Console.ReadLine()) != null)
 {

@@ -73,12 +73,13 @@ public static class Scene
         Material wave = GameObject.Find("Shock Wave").GetComponent<SpriteRenderer>().material;
         Slider slider = GameObject.Find("Dash Cooldown").GetComponent<Slider>();
         return string.Format(CultureInfo.InvariantCulture,
-            "t {0:F2} | player {1} v {2} facing {3} flipX {4} | katana {5:F0} deg | enemy {6} | camera {7} | timeScale {8} | dash {9:F2}/{10} | wave {11:F2} radius {12:F2}",
+            "t {0:F2} | player {1} v {2} facing {3} flipX {4} | katana {5:F0} deg | enemy {6} | camera {7} | timeScale {8} | dash {9:F2}/{10} | wave {11:F2} radius {12:F2} | screen {13}",
             Time.unscaledTime, player.transform.position, player.GetComponent<Rigidbody2D>().linearVelocity,
             player.transform.localScale.x > 0 ? "right" : "left", player.GetComponent<SpriteRenderer>().flipX,
             Quaternion.Angle(Quaternion.identity, katana.localRotation),
             enemy == null ? "gone" : enemy.GetComponent<EnemyHealth>().health + " " + enemy.GetComponent<SpriteRenderer>().color,
             GameObject.Find("Main Camera").transform.position, Time.timeScale, slider.value, slider.maxValue,
-            wave.GetFloat(Shader.PropertyToID("_WaveDistanceFromCenter")), wave.GetFloat(Shader.PropertyToID("_RadiusHigher")));
+            wave.GetFloat(Shader.PropertyToID("_WaveDistanceFromCenter")), wave.GetFloat(Shader.PropertyToID("_RadiusHigher")),
+            Engine.screen.material?.name ?? "plain");
     }
 }

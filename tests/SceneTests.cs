@@ -78,6 +78,30 @@ public class SceneTests
     }
 
     [Fact]
+    public void ScreenGoesThroughTheGrayscaleMaterialOrPlainly()
+    {
+        Play.Load();
+        GrayscaleEffect effect = Play.Get<GrayscaleEffect>("Main Camera");
+        Engine.Frame();
+        Assert.Same(effect.grayscaleMaterial, Engine.screen.material);
+        effect.grayscaleMaterial = null;
+        Engine.Frame();
+        Assert.True(Engine.screen.written);
+        Assert.Null(Engine.screen.material);
+    }
+
+    [Fact]
+    public void GizmosAreTheFourGreenLinesOfTheCamerasBounds()
+    {
+        Scene.Load();
+        var lines = Engine.DrawGizmos();
+        Assert.Equal(4, lines.Count);
+        Assert.All(lines, line => Assert.Equal(Color.green, line.color));
+        Assert.Contains((new Vector3(-4, 0, 0), new Vector3(2, 0, 0), Color.green), lines);
+        Assert.Contains((new Vector3(2, 0, 0), new Vector3(2, 6, 0), Color.green), lines);
+    }
+
+    [Fact]
     public void ShockWaveRunsOutAndBackOneAtATime()
     {
         Play.Load();

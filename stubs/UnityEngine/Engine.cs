@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour script, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<Object> doomed = new List<Object>();
+        public static RenderTexture screen { get; private set; }  // what the main camera showed last
         private static double clock;  // unscaled seconds, kept whole so that long runs count their frames right
 
         // Empties the scene and sets time and input back, for a new scene
@@ -75,6 +76,10 @@ namespace UnityEngine
 
             Send("LateUpdate");
 
+            // The main camera's image passes through its scripts' OnRenderImage on its way to the screen
+            screen = new RenderTexture();
+            Camera.main?.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(script => script.Send("OnRenderImage", new RenderTexture(), screen));
+
             doomed.ForEach(obj => obj.destroyed = true);
             doomed.Clear();
             objects.RemoveAll(obj => obj.destroyed);
@@ -82,12 +87,20 @@ namespace UnityEngine
             invokes.RemoveAll(invoke => invoke.script == null);
         }
 
-        // Sends a message to every script that has started
-        private static void Send(string message)
+        // Every script's gizmos, as the editor's scene view draws them
+        public static List<(Vector3 from, Vector3 to, Color color)> DrawGizmos()
+        {
+            Gizmos.lines.Clear();
+            Send("OnDrawGizmos", false);
+            return Gizmos.lines;
+        }
+
+        // Sends a message to every script (that has started)
+        private static void Send(string message, bool startedOnly = true)
         {
             foreach (MonoBehaviour script in objects.ToList().SelectMany(obj => obj.components.OfType<MonoBehaviour>().ToList()))
             {
-                if (!fresh.Contains(script) && script != null)
+                if (!(startedOnly && fresh.Contains(script)) && script != null)
                 {
                     script.Send(message);
                 }
