@@ -111,12 +111,11 @@ public class SceneTests
         Engine.Run(0.02f, KeyCode.E);
         Assert.Equal(0.3f, wave.GetFloat(distance), 3);
         Engine.Run(0.4f);
-        Engine.Run(0.01f, KeyCode.E);  // ignored: one is running
+        Engine.Run(0.35f, KeyCode.E);  // ignored: one is running
         GameObject.Find("Shock Wave").GetComponent<ShockWaveManager>().CallShockWave();  // ignored too
-        Engine.Run(0.35f);
         Assert.Equal(1, wave.GetFloat(distance), 2);
         Assert.Equal(2, wave.GetFloat(radius), 2);
-        Engine.Run(0.75f);
+        Engine.Run(0.8f, KeyCode.E);  // held, not pressed again: no new one
         Assert.Equal(-0.1f, wave.GetFloat(distance));
         Assert.Equal(0.4f, wave.GetFloat(radius));
 

@@ -83,8 +83,8 @@ namespace UnityEngine
             doomed.ForEach(obj => obj.destroyed = true);
             doomed.Clear();
             objects.RemoveAll(obj => obj.destroyed);
-            coroutines.RemoveAll(coroutine => coroutine.owner == null);
-            invokes.RemoveAll(invoke => invoke.script == null);
+            coroutines.RemoveAll(coroutine => coroutine.owner.gameObject.destroyed);
+            invokes.RemoveAll(invoke => invoke.script.gameObject.destroyed);
         }
 
         // Every script's gizmos, as the editor's scene view draws them
@@ -100,7 +100,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour script in objects.ToList().SelectMany(obj => obj.components.OfType<MonoBehaviour>().ToList()))
             {
-                if (!(startedOnly && fresh.Contains(script)) && script != null)
+                if (!(startedOnly && fresh.Contains(script)))
                 {
                     script.Send(message);
                 }

@@ -12,25 +12,11 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
-        internal virtual bool IsDestroyed => destroyed;
-
         // The object leaves the scene at the end of the frame
         public static void Destroy(Object obj)
         {
             Engine.doomed.Add(obj);
         }
-
-        // As in Unity, a destroyed object compares equal to null
-        public static bool operator ==(Object a, Object b)
-        {
-            bool aliveA = (object)a != null && !a.IsDestroyed;
-            bool aliveB = (object)b != null && !b.IsDestroyed;
-            return aliveA || aliveB ? ReferenceEquals(a, b) : true;
-        }
-
-        public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => base.Equals(other);
-        public override int GetHashCode() => base.GetHashCode();
     }
 
     public class GameObject : Object
@@ -69,8 +55,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-
-        internal override bool IsDestroyed => destroyed || gameObject.destroyed;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
