@@ -24,13 +24,14 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             doomed.Clear();
+            Physics2D.contacts.Clear();
             clock = Time.time = Time.unscaledTime = 0;
             Time.frameCount = 0;
             Time.timeScale = 1;
             Time.fixedDeltaTime = 0.02f;
             Application.targetFrameRate = -1;
             Input.Hold();
-            Input.Hold();
+            Input.Hold();  // nothing held this frame or the one before
         }
 
         // Runs frames with these keys held until that many unscaled seconds have passed

@@ -27,7 +27,7 @@ namespace UnityEngine
     {
         private const float gravity = -9.81f;
         private const float contactDistance = 0.01f;  // boxes this close still touch
-        private static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         internal static void Step()
         {
