@@ -79,7 +79,7 @@ namespace UnityEngine
 
             // The main camera's image passes through its scripts' OnRenderImage on its way to the screen
             screen = new RenderTexture();
-            Camera.main?.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(script => script.Send("OnRenderImage", new RenderTexture(), screen));
+            Camera.main?.gameObject.Send("OnRenderImage", new RenderTexture(), screen);
 
             doomed.ForEach(obj => obj.destroyed = true);
             doomed.Clear();

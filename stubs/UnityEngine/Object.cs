@@ -48,6 +48,9 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) => this.tag == tag;
 
+        // Sends a message to every script on this object
+        internal void Send(string message, params object[] args) => components.OfType<MonoBehaviour>().ToList().ForEach(script => script.Send(message, args));
+
         public static GameObject Find(string name) => Engine.objects.Find(o => o.name == name);
     }
 

@@ -111,11 +111,7 @@ namespace UnityEngine
             bool trigger = a.isTrigger || b.isTrigger;
             foreach (var (self, other) in new[] { (a, b), (b, a) })
             {
-                object message = trigger ? other : new Collision2D { collider = other };
-                foreach (MonoBehaviour script in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-                {
-                    script.Send((trigger ? "OnTrigger" : "OnCollision") + contact, message);
-                }
+                self.gameObject.Send((trigger ? "OnTrigger" : "OnCollision") + contact, trigger ? other : new Collision2D { collider = other });
             }
         }
     }
