@@ -48,6 +48,14 @@ public class PlayerTests
         Engine.Frame();
         Engine.Frame(KeyCode.Space);
         Assert.Equal(5, Body.linearVelocity.y, 1);
+
+        Engine.Run(2);
+        Engine.Frame(KeyCode.Space);
+        Engine.Run(0.15f);
+        Engine.Frame(KeyCode.Space);
+        Engine.Run(0.15f);
+        Engine.Frame(KeyCode.Space);
+        Assert.True(Body.linearVelocity.y < 4);  // a quick second press is the double jump, not a second ground jump
     }
 
     [Fact]
@@ -61,7 +69,7 @@ public class PlayerTests
         Engine.Frame(KeyCode.A, KeyCode.Space);
         Assert.Equal(5, Body.linearVelocity.y);
         Engine.Run(0.1f, KeyCode.A);
-        Assert.Equal(-9.8f, Body.linearVelocity.x, 1);  // holding toward the wall is paused: momentum slows at the air rate
+        Assert.Equal(6.8f, Body.linearVelocity.x, 1);  // away from the wall; holding toward it is paused: momentum slows at the air rate
     }
 
     [Fact]

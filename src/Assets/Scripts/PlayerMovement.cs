@@ -242,7 +242,8 @@ public class PlayerMovement : MonoBehaviour
             // Wall jump logic (with wall coyote time check)
             if (isWallSliding || wallCoyoteTimeCounter > 0)
             {
-                rb.linearVelocity = new Vector2(horizontalInput * wallJumpForce, jumpForce);  // Jump away from the wall
+                currentSpeed = -wallDirection * wallJumpForce;
+                rb.linearVelocity = new Vector2(currentSpeed, jumpForce);  // Jump away from the wall
                 jumpBuffered = false;  // Consume the buffered jump
                 isTouchingWall = false;
 
@@ -258,6 +259,7 @@ public class PlayerMovement : MonoBehaviour
                 rb.linearVelocity = new Vector2(rb.linearVelocity.x, jumpForce);  // Ground jump
                 jumpBuffered = false;  // Consume the buffered jump
                 isGrounded = false;
+                coyoteTimeCounter = 0;
             }
             // Double jump (only if enabled, player is in the air, hasn't double jumped yet)
             else if (!isGrounded && enableDoubleJump && !hasDoubleJumped)
