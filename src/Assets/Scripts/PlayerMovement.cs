@@ -47,7 +47,7 @@ public class PlayerMovement : MonoBehaviour
     private bool currentlyScanning;
     private float cooldownTimer = 0;
 
-    private float tempScanVal;
+    private float scanTimeLeft;
 
     void Start()
     {
@@ -64,10 +64,10 @@ public class PlayerMovement : MonoBehaviour
     {
         if (currentlyScanning == true)
         {
-            tempScanVal -= Time.unscaledDeltaTime;
-            if (tempScanVal <= 0)
+            scanTimeLeft -= Time.unscaledDeltaTime;
+            if (scanTimeLeft <= 0)
             {
-                tempScanVal = 0;
+                scanTimeLeft = 0;
                 EndScan();
             }
         }
@@ -77,7 +77,7 @@ public class PlayerMovement : MonoBehaviour
             HandleMovement();  // Handle character movement when not dashing
         }
 
-        if(Input.GetButton("Scan") && currentlyScanning == false && tempScanVal == 0)
+        if(Input.GetButton("Scan") && currentlyScanning == false && scanTimeLeft == 0)
         {
             StartScan();
         }
@@ -114,7 +114,7 @@ public class PlayerMovement : MonoBehaviour
     {
         Debug.Log("Started scan");
         currentlyScanning = true;
-        tempScanVal = scanCooldown;
+        scanTimeLeft = scanCooldown;
         Time.timeScale = 0.2f;
         Time.fixedDeltaTime = Time.timeScale * 0.02f;
     }
