@@ -20,7 +20,7 @@ public class KatanaSwing : MonoBehaviour
     void Update()
     {
         // Check for left or right click to trigger the swing
-        if ((Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)))
+        if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
         {
             // Allow early starting if the return swing has passed 70% of its progress
             if (!isSwinging)
